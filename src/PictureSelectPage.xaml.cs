@@ -35,6 +35,9 @@ namespace MPAtool
 
             // Legen Sie den Datenkontext des Steuerelements ListBox auf die Beispieldaten fest.
             this.DataContext = new MainViewModel();
+
+            // The page opens for the artist chosen on the main page, so its first search starts here.
+            vm.lastFmLoaderAsync(false);
         }
 
         private void BuildApplicationBar()
@@ -225,6 +228,7 @@ namespace MPAtool
 
         private void ListBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            vm.selectedPicture = picList.SelectedItem as PictureViewModel;
             // A new selection navigates only when the view model already holds a picture.
             if (vm.selectedPicture != null)
             {

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Navigation;
 using Microsoft.Phone.Controls;
+using Microsoft.Phone.InteropServices;
 
 namespace MPAtool
 {
@@ -24,6 +25,10 @@ namespace MPAtool
         public App()
         {
             InitializeComponent();
+
+            // The native library behind the music-library COM class is registered before a page
+            // creates it.
+            ComBridge.RegisterComDll("ZuneLib.dll", typeof(ZuneLib).GUID);
 
             RootFrame = new PhoneApplicationFrame();
             RootFrame.Navigated += CompleteInitializePhoneApplication;

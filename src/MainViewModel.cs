@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.IO;
+using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Net;
 using System.Xml.Linq;
@@ -27,6 +29,16 @@ namespace MPAtool
 
         // How many pictures one Last.fm page asks for.
         private const int PageSize = 20;
+
+        // The phone's folders as the music library reads them: the app's installed files, where
+        // the silent track ships, and the app's isolated storage, where the pictures are written.
+        private const string InstallFolder = @"\Applications\Install\C7526BB2-DABE-4B9F-AC3F-7DF9FAD93877\Install\";
+        private const string StoreFolder = @"\Applications\Data\C7526BB2-DABE-4B9F-AC3F-7DF9FAD93877\Data\IsolatedStore\";
+        // The silent track that carries the artist's background into the library, and its length.
+        private const string SilentTrack = "silence.mp3";
+        private const int SilentTrackMSec = 1018;
+        // The settings key, before the artist's name, of an artist's Loaded state.
+        private const string LoadedKey = "Loaded";
 
         // The pages create new view models in several places and still expect the same lists, so
         // every instance shares them.
@@ -161,6 +173,73 @@ namespace MPAtool
             return new Uri(image.Descendants("size").First(s => (string)s.Attribute("name") == size).Value);
         }
 
+        /// <summary>
+        /// Writes the selected picture to a JPEG in isolated storage and hands it to the phone's
+        /// music library as the selected artist's background; the artist's Loaded state is stored
+        /// with it.
+        /// </summary>
+        public void writeToLibrary()
+        {
+            if (selectedPicture.Bitmap != null)
+            {
+                // A photo from the phone is already scaled and compressed into dummy.jpg by the
+                // picture page.
+                using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())
+                using (Stream photo = store.OpenFile("dummy.jpg", FileMode.Open, FileAccess.Read))
+                {
+                    addToLibrary(selectedArtist, photo);
+                }
+            }
+            else
+            {
+                // A Last.fm or link picture is downloaded first.
+                IsLoading = true;
+                WebClient client = new WebClient();
+                client.OpenReadCompleted += new OpenReadCompletedEventHandler(picture_OpenReadCompleted);
+                client.OpenReadAsync(selectedPicture.FullUri, selectedArtist);
+            }
+        }
+
+        private void picture_OpenReadCompleted(object sender, OpenReadCompletedEventArgs e)
+        {
+            // A picture that cannot be downloaded leaves the library as it is.
+            if (e.Error == null)
+            {
+                using (Stream picture = e.Result)
+                {
+                    addToLibrary((ArtistViewModel)e.UserState, picture);
+                }
+            }
+            IsLoading = false;
+        }
+
+        private static void addToLibrary(ArtistViewModel artist, Stream picture)
+        {
+            string filename = Uri.EscapeDataString(artist.Name) + ".jpg";
+            using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())
+            using (IsolatedStorageFileStream file = store.CreateFile(filename))
+            {
+                byte[] buffer = new byte[4096];
+                int read;
+                while ((read = picture.Read(buffer, 0, buffer.Length)) > 0)
+                {
+                    file.Write(buffer, 0, read);
+                }
+            }
+
+            // The silent track of the artist carries the picture as its track-artist and
+            // album-artist background.
+            IZuneLibInterface library = (IZuneLibInterface)new ZuneLib();
+            library.AddMusicToZuneLibrary(InstallFolder + SilentTrack, 1, artist.Name, SilentTrackMSec, artist.Name, "", artist.AlbumName, artist.Name,
+                DateTime.Now.ToString("yyyy-MM-dd"), null, StoreFolder + filename, StoreFolder + filename);
+            library.FlushMusicToZuneLibrary();
+
+            IsolatedStorageSettings.ApplicationSettings[LoadedKey + artist.Name] = artist.Loaded;
+            IsolatedStorageSettings.ApplicationSettings.Save();
+            // The library has changed, so the next view model reads its artists again.
+            artists = null;
+        }
+
         private static List<ArtistGroup> LoadArtists()
         {
             List<ArtistGroup> groups = new List<ArtistGroup>();
@@ -174,11 +253,14 @@ namespace MPAtool
                     group = new ArtistGroup { Key = key };
                     groups.Add(group);
                 }
+                bool loaded;
+                IsolatedStorageSettings.ApplicationSettings.TryGetValue(LoadedKey + artist.Name, out loaded);
                 group.Add(new ArtistViewModel
                 {
                     Name = artist.Name,
                     SearchName = artist.Name,
-                    AlbumName = artist.Albums.Count > 0 ? artist.Albums[0].Name : ""
+                    AlbumName = artist.Albums.Count > 0 ? artist.Albums[0].Name : "",
+                    Loaded = loaded
                 });
             }
             return groups;

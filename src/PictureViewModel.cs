@@ -23,5 +23,13 @@ namespace MPAtool
         /// A photo from the phone, already scaled and compressed.
         /// </summary>
         public WriteableBitmap Bitmap { get; set; }
+
+        /// <summary>
+        /// What the preview shows: the photo from the phone, else the picture at FullUri.
+        /// </summary>
+        public object Picture
+        {
+            get { return (object)Bitmap ?? FullUri; }
+        }
     }
 }

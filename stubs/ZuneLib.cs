@@ -31,10 +31,7 @@ public class ZuneLib : IZuneLibInterface
     // Returns S_OK once the added tracks are in the library.
     public int FlushMusicToZuneLibrary()
     {
-        lock (Library)
-        {
-            Library.AddRange(added);
-        }
+        Library.AddRange(added);
         added.Clear();
         return 0;
     }

@@ -49,7 +49,7 @@ namespace MPAtool
 
             if (parameter != null)
             {
-                if ((bool)parameter)
+                if (Boolean.Parse((string)parameter))
                 {
                     result = !result;
                 }

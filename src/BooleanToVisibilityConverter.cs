@@ -48,8 +48,8 @@ namespace MPAtool
 
             if (parameter != null)
             {
-                // ConvertBack casts the parameter to bool, while Convert parses it as a string.
-                if ((bool)parameter)
+                // The parameter is parsed from its string here too, as in Convert.
+                if (Boolean.Parse((string)parameter))
                 {
                     result = !result;
                 }

@@ -50,7 +50,7 @@ namespace MPAtool
 
             if (parameter != null)
             {
-                if ((bool)parameter)
+                if (Boolean.Parse((string)parameter))
                 {
                     result = !result;
                 }

@@ -15,6 +15,7 @@ namespace MPAtool.Tests
             Assert.Equal("Off", converter.Convert(true, null, "true", null));
             Assert.Equal(true, converter.ConvertBack("On", null, null, null));
             Assert.Equal(false, converter.ConvertBack("Off", null, null, null));
+            Assert.Equal(false, converter.ConvertBack("On", null, "true", null));
         }
 
         [Fact]
@@ -25,6 +26,7 @@ namespace MPAtool.Tests
             Assert.Equal(Visibility.Collapsed, visibility.Convert(null, null, null, null));
             Assert.Equal(Visibility.Collapsed, visibility.Convert("True", null, null, null));
             Assert.Equal(Visibility.Collapsed, visibility.Convert(true, null, "true", null));
+            Assert.Equal(false, visibility.ConvertBack(Visibility.Visible, null, "true", null));
 
             BooleanToVisibilityOpConverter reversed = new BooleanToVisibilityOpConverter();
             Assert.Equal(Visibility.Collapsed, reversed.Convert(true, null, null, null));

@@ -72,6 +72,7 @@ namespace MPAtool
 
         protected override void OnBackKeyPress(System.ComponentModel.CancelEventArgs e)
         {
+            e.Cancel = true;
             NavigationService.GoBack();
         }
 

@@ -84,6 +84,7 @@ namespace MPAtool
             // Clearing the selection on back or cancel keeps the picture page from reopening the
             // preview with a stale picture.
             vm.selectedPicture = null;
+            e.Cancel = true;
             NavigationService.GoBack();
         }
 

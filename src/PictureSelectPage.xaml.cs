@@ -154,6 +154,8 @@ namespace MPAtool
                 // one before it.
                 string filename = "dummy.jpg";
                 Stream newimage = null;
+                IsolatedStorageFileStream fileStream = null;
+                bool saved = false;
 
                 try
                 {
@@ -164,7 +166,7 @@ namespace MPAtool
                     {
                         isolatedStorageFile.DeleteFile(filename);
                     }
-                    IsolatedStorageFileStream fileStream = isolatedStorageFile.CreateFile(filename);
+                    fileStream = isolatedStorageFile.CreateFile(filename);
 
                     BitmapImage bmp = new BitmapImage();
                     // CreateOptions None decodes at once, so PixelWidth and PixelHeight are valid
@@ -181,13 +183,22 @@ namespace MPAtool
                     // Orientation is 0 and compression is used as the JPEG quality from 0 to 100.
                     writableBitmap.SaveJpeg(fileStream, writableBitmap.PixelWidth, writableBitmap.PixelHeight, 0, compression);
                     fileStream.Close();
+                    saved = true;
                 }
                 finally
                 {
+                    if (fileStream != null)
+                    {
+                        fileStream.Close();
+                    }
                     if (newimage != null)
                     {
 
                         newimage.Close();
+                    }
+                    // Only a saved photo is decoded back, so a failed save keeps its own error.
+                    if (saved)
+                    {
                         WriteableBitmap b = new WriteableBitmap(100, 100);
                         using (IsolatedStorageFile isolatedStorageFile = IsolatedStorageFile.GetUserStoreForApplication())
                         {

@@ -76,8 +76,9 @@ namespace MPAtool
         private void BackgroundImage_LayoutUpdated(Object sender, EventArgs s)
         {
             // Layout updates can arrive after a picture set later finishes decoding, so the
-            // progress bar is also stopped here.
-            progress.IsIndeterminate = false;
+            // progress bar is also stopped here, once the image has a size.
+            if (BackgroundImage.ActualWidth > 0)
+                progress.IsIndeterminate = false;
         }
 
         protected override void OnBackKeyPress(System.ComponentModel.CancelEventArgs  e){

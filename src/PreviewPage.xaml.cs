@@ -97,6 +97,9 @@ namespace MPAtool
 
          private void ApplicationBarIconButton_Click_1(object sender, EventArgs e)
         {
+                // A cancelled photo chooser leaves no picture, so there is nothing to apply.
+                if (vm.selectedPicture == null)
+                    return;
                 // The artist is flagged as loaded before writing, so the library write includes
                 // that state.
                 vm.selectedArtist.Loaded = true;

@@ -199,17 +199,17 @@ namespace MPAtool
                     // Only a saved photo is decoded back, so a failed save keeps its own error.
                     if (saved)
                     {
-                        WriteableBitmap b = new WriteableBitmap(100, 100);
+                        WriteableBitmap savedPhoto;
                         using (IsolatedStorageFile isolatedStorageFile = IsolatedStorageFile.GetUserStoreForApplication())
                         {
                             // The saved JPEG is decoded back, so the preview shows the picture at
                             // the stored size and quality.
-                            using (var stream = isolatedStorageFile.OpenFile("dummy.jpg", FileMode.Open, FileAccess.Read))
+                            using (var stream = isolatedStorageFile.OpenFile(filename, FileMode.Open, FileAccess.Read))
                             {
-                                b = PictureDecoder.DecodeJpeg(stream);
+                                savedPhoto = PictureDecoder.DecodeJpeg(stream);
                             }
                         }
-                        vm.selectedPicture = new PictureViewModel { Bitmap = b };
+                        vm.selectedPicture = new PictureViewModel { Bitmap = savedPhoto };
                     }
                 }
               }

@@ -53,13 +53,13 @@ namespace MPAtool
             ApplicationBar.BackgroundColor = Color.FromArgb(255, 33, 33, 33);
 
             ApplicationBarIconButton appBarButtonApply = new ApplicationBarIconButton();
-            appBarButtonApply.Click += ApplicationBarIconButton_Click_1;
+            appBarButtonApply.Click += ApplicationBarIconApply_Click;
             appBarButtonApply.Text = AppResources.Apply;
             appBarButtonApply.IconUri = new Uri("/icons/appbar.check.rest.png", UriKind.Relative);
             ApplicationBar.Buttons.Add(appBarButtonApply);
 
             ApplicationBarIconButton appBarButtonCancle = new ApplicationBarIconButton();
-            appBarButtonCancle.Click += ApplicationBarIconButton_Click;
+            appBarButtonCancle.Click += ApplicationBarIconCancel_Click;
             appBarButtonCancle.Text = AppResources.Cancle;
             appBarButtonCancle.IconUri = new Uri("/icons/appbar.cancel.rest.png", UriKind.Relative);
             ApplicationBar.Buttons.Add(appBarButtonCancle);
@@ -89,13 +89,13 @@ namespace MPAtool
             NavigationService.GoBack();
         }
 
-        private void ApplicationBarIconButton_Click(object sender, EventArgs e)
+        private void ApplicationBarIconCancel_Click(object sender, EventArgs e)
         {
             vm.selectedPicture = null;
             NavigationService.GoBack();
         }
 
-         private void ApplicationBarIconButton_Click_1(object sender, EventArgs e)
+         private void ApplicationBarIconApply_Click(object sender, EventArgs e)
         {
                 // A cancelled photo chooser leaves no picture, so there is nothing to apply.
                 if (vm.selectedPicture == null)

@@ -12,27 +12,27 @@ namespace MPAtool
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
 
-            bool isVisible = false;
+            bool isOn = false;
 
             if (value is bool)
             {
-                isVisible = (bool)value;
+                isOn = (bool)value;
             }
             else if (value is bool?)
             {
                 bool? nullable = (bool?)value;
-                isVisible = nullable.GetValueOrDefault();
+                isOn = nullable.GetValueOrDefault();
             }
 
             if (parameter != null)
             {
                 if (Boolean.Parse((string)parameter))
                 {
-                    isVisible = !isVisible;
+                    isOn = !isOn;
                 }
             }
 
-            if (isVisible)
+            if (isOn)
             {
                 return AppResources.On;
             }

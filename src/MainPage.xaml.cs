@@ -55,16 +55,16 @@ namespace MPAtool
             // application resources is the one read below.
             this.DataContext = new MainViewModel();
             MainViewModel vm = Application.Current.Resources["MainViewModelDataSource"] as MainViewModel;
-            IList item = e.AddedItems;
+            IList addedItems = e.AddedItems;
             // A deselection raises the event with no added items, and nothing is navigated then.
-            if (item == null || item.Count < 1)
+            if (addedItems == null || addedItems.Count < 1)
                 return;
             // Entries that are not LongListSelectorItem, such as group headers, are ignored.
-            if ((item[0] as LongListSelectorItem) == null)
+            if ((addedItems[0] as LongListSelectorItem) == null)
                 return;
             // The chosen artist goes into the shared view model before navigation, because the
             // picture page reads it on arrival.
-            vm.selectedArtist = ((LongListSelectorItem)(item[0])).Item as ArtistViewModel;
+            vm.selectedArtist = ((LongListSelectorItem)(addedItems[0])).Item as ArtistViewModel;
             this.NavigationService.Navigate(new Uri("/PictureSelectPage.xaml", UriKind.Relative));
         }
 

@@ -182,7 +182,6 @@ namespace MPAtool
 
                     // Orientation is 0 and compression is used as the JPEG quality from 0 to 100.
                     writableBitmap.SaveJpeg(fileStream, writableBitmap.PixelWidth, writableBitmap.PixelHeight, 0, compression);
-                    fileStream.Close();
                     saved = true;
                 }
                 finally
